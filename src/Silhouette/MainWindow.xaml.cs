@@ -4,7 +4,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using System.Windows.Threading;
 using Microsoft.Web.WebView2.Core;
+using Microsoft.Web.WebView2.Wpf;
 
 
 
@@ -14,9 +16,9 @@ namespace Silhouette
     /// <summary>
     /// MainWindow.xaml에 대한 상호 작용 논리
     /// </summary>
-    public partial class MainWindow : System.Windows.Window
+    public partial class MainWindow : Window
     {
-        private Microsoft.Web.WebView2.Wpf.WebView2[] webViews = new Microsoft.Web.WebView2.Wpf.WebView2[5];
+        private WebView2[] webViews = new WebView2[5];
         private Grid[] viewGrids = new Grid[5];
 
         public MainWindow()
@@ -29,7 +31,7 @@ namespace Silhouette
         //WebView 네비게이션
         private void WebView_NavigationCompleted(object sender, CoreWebView2NavigationCompletedEventArgs e)
         {
-            Microsoft.Web.WebView2.Wpf.WebView2 webView = sender as Microsoft.Web.WebView2.Wpf.WebView2;
+            WebView2 webView = sender as WebView2;
             int index = Array.IndexOf(webViews, webView);
             if (index != -1)
             {
@@ -42,7 +44,7 @@ namespace Silhouette
 
         private void WebView_NavigationStarting(object sender, CoreWebView2NavigationStartingEventArgs e)
         {
-            var webView = sender as Microsoft.Web.WebView2.Wpf.WebView2;
+            var webView = sender as WebView2;
             if (webView.Tag is bool allowed && allowed)
             {
                 webView.Tag = false;
@@ -102,7 +104,7 @@ namespace Silhouette
                 if (i > 0)
                 {
                     // 주소창 행 만들기
-                    StackPanel navigationPanel = new StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal, Height = 30 };
+                    StackPanel navigationPanel = new StackPanel { Orientation = Orientation.Horizontal, Height = 30 };
                     Button backButton = new Button { Content = "Back", Width = 50 };
                     backButton.Click += (sender, e) => simpleButton_Click(sender, e, current_index, 0);
                     Button frontButton = new Button { Content = "Forward", Width = 70 };
@@ -139,7 +141,7 @@ namespace Silhouette
                     ApplyButtonStyles(urlButton3);
 
                     // 웹뷰 행 만들기
-                    webViews[i] = new Microsoft.Web.WebView2.Wpf.WebView2
+                    webViews[i] = new WebView2
                     {
                         HorizontalAlignment = HorizontalAlignment.Stretch,
                         VerticalAlignment = VerticalAlignment.Stretch
@@ -163,7 +165,7 @@ namespace Silhouette
 
                 else
                 {
-                    webViews[i] = new Microsoft.Web.WebView2.Wpf.WebView2
+                    webViews[i] = new WebView2
                     {
                         HorizontalAlignment = HorizontalAlignment.Stretch,
                         VerticalAlignment = VerticalAlignment.Stretch
@@ -181,7 +183,7 @@ namespace Silhouette
 
                     SetActiveViews(0, 1);
                 }
-                System.Windows.Threading.DispatcherTimer timer = new System.Windows.Threading.DispatcherTimer();
+                DispatcherTimer timer = new DispatcherTimer();
                 timer.Interval = TimeSpan.FromSeconds(3);
                 timer.Tick += Timer_Tick;
                 timer.Start();
@@ -195,7 +197,7 @@ namespace Silhouette
             viewMode2vBtn.IsEnabled = true;
             viewMode2hBtn.IsEnabled = true;
             viewMode3Btn.IsEnabled = true;
-            ((System.Windows.Threading.DispatcherTimer)sender).Stop();
+            ((DispatcherTimer)sender).Stop();
         }
 
         // Webview 활성화 함수
@@ -378,14 +380,14 @@ namespace Silhouette
         }
 
         // 버튼 내부 초기 설정
-        private void StyleButton(System.Windows.Controls.Button button)
+        private void StyleButton(Button button)
         {
             button.Background = new SolidColorBrush(Color.FromRgb(243, 243, 243)); // winSmoke
             button.BorderThickness = new Thickness(0);
             button.Padding = new Thickness(10);
         }
 
-        private void ApplyButtonStyles(System.Windows.Controls.Button button)
+        private void ApplyButtonStyles(Button button)
         {
             // 버튼 스타일
             button.Background = new SolidColorBrush(Color.FromRgb(243, 243, 243)); // 밝은 회색 배경
@@ -393,7 +395,7 @@ namespace Silhouette
             button.Padding = new Thickness(5); // 버튼 내부 여백
         }
 
-        private void ApplyTextBoxStyles(System.Windows.Controls.TextBox textBox)
+        private void ApplyTextBoxStyles(TextBox textBox)
         {
             // 텍스트박스 스타일
             textBox.FontFamily = new FontFamily("Segoe UI");
@@ -405,26 +407,26 @@ namespace Silhouette
             textBox.Padding = new Thickness(5); // 패딩
 
             // 호버 시 효과
-            Style textBoxStyle = new Style(typeof(System.Windows.Controls.TextBox));
-            textBoxStyle.Setters.Add(new Setter(System.Windows.Controls.TextBox.BackgroundProperty, new SolidColorBrush(Colors.WhiteSmoke)));
-            textBoxStyle.Setters.Add(new Setter(System.Windows.Controls.TextBox.BorderBrushProperty, new SolidColorBrush(Colors.Gray)));
-            textBoxStyle.Setters.Add(new Setter(System.Windows.Controls.TextBox.BorderThicknessProperty, new Thickness(2)));
+            Style textBoxStyle = new Style(typeof(TextBox));
+            textBoxStyle.Setters.Add(new Setter(TextBox.BackgroundProperty, new SolidColorBrush(Colors.WhiteSmoke)));
+            textBoxStyle.Setters.Add(new Setter(TextBox.BorderBrushProperty, new SolidColorBrush(Colors.Gray)));
+            textBoxStyle.Setters.Add(new Setter(TextBox.BorderThicknessProperty, new Thickness(2)));
 
             Trigger isFocusedTrigger = new Trigger
             {
-                Property = System.Windows.Controls.TextBox.IsFocusedProperty,
+                Property = TextBox.IsFocusedProperty,
                 Value = true
             };
-            isFocusedTrigger.Setters.Add(new Setter(System.Windows.Controls.TextBox.BackgroundProperty, new SolidColorBrush(Colors.LightYellow)));
-            isFocusedTrigger.Setters.Add(new Setter(System.Windows.Controls.TextBox.BorderBrushProperty, new SolidColorBrush(Colors.Orange)));
+            isFocusedTrigger.Setters.Add(new Setter(TextBox.BackgroundProperty, new SolidColorBrush(Colors.LightYellow)));
+            isFocusedTrigger.Setters.Add(new Setter(TextBox.BorderBrushProperty, new SolidColorBrush(Colors.Orange)));
             textBoxStyle.Triggers.Add(isFocusedTrigger);
 
             Trigger isMouseOverTrigger = new Trigger
             {
-                Property = System.Windows.Controls.TextBox.IsMouseOverProperty,
+                Property = TextBox.IsMouseOverProperty,
                 Value = true
             };
-            isMouseOverTrigger.Setters.Add(new Setter(System.Windows.Controls.TextBox.BackgroundProperty, new SolidColorBrush(Colors.LightGray)));
+            isMouseOverTrigger.Setters.Add(new Setter(TextBox.BackgroundProperty, new SolidColorBrush(Colors.LightGray)));
             textBoxStyle.Triggers.Add(isMouseOverTrigger);
 
             textBox.Style = textBoxStyle;
